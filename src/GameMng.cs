@@ -1,5 +1,6 @@
 using UnityEngine;
 using MyLibrary;
+using MyDataType = MyLibrary.MyDataType;
 using System.Collections;
 using System.Collections.Generic;
 using MyNgui;

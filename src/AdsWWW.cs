@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class AdsWWW : MonoBehaviour {
+	public void WWWConnectStart() { GetComponent<AdsManager>().AdAwake(); }
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public class Help : MonoBehaviour {
+	public void releaseMemory() { }
+}
