@@ -180,9 +180,15 @@ public static class GameHost {
 	}
 
 	/// <summary>
-	/// 指でタップした時のNGUIと同じ: アクティブで、コライダーが有効で、AllNoneActiveが出ていなければOnClickを送る
+	/// 指でタップした時のNGUIと同じ: アクティブで、コライダーが有効で、AllNoneActiveが出ていなければOnClickを送る(1フレームの入力として)
 	/// </summary>
 	public static string tap( string strPath ) {
+		string strOut = string.Empty;
+		EngineHost.Step( fFrameTime, () => strOut = tapNow( strPath ) );
+		return strOut;
+	}
+
+	private static string tapNow( string strPath ) {
 		GameObject goObj = GameObject.Find( strPath );
 		if( goObj == null ) {
 			return "tap " + strPath + ": no active object there";
@@ -199,7 +205,7 @@ public static class GameHost {
 	}
 
 	/// <summary>
-	/// インスペクタで繋いだデバッグボタンと同じ: オブジェクトのメソッドを引数付きで呼ぶ
+	/// インスペクタで繋いだデバッグボタンと同じ: オブジェクトのメソッドを引数付きで呼ぶ(1フレームの入力として)
 	/// </summary>
 	private static string send( string[] strArr ) {
 		if( strArr.Length < 3 ) {
@@ -210,7 +216,7 @@ public static class GameHost {
 			return "send: no active object " + strArr[1];
 		}
 		string[] strArrArg = strArr[3..];
-		goObj.SendMessage( strArr[2], toArg( goObj, strArr[2], strArrArg ) );
+		EngineHost.Step( fFrameTime, () => goObj.SendMessage( strArr[2], toArg( goObj, strArr[2], strArrArg ) ) );
 		return string.Empty;
 	}
 

@@ -85,6 +85,35 @@ public abstract class GameTest : IDisposable {
 	}
 
 	/// <summary>
+	/// 条件が満たされるまでゲーム時間を進める(最大fMax秒)
+	/// </summary>
+	protected void waitFor( System.Func<bool> cond, float fMax = 30f ) {
+		for( float f = 0f; f < fMax && !cond(); f += 0.1f ) {
+			GameHost.wait( 0.1f );
+		}
+		Assert.True( cond() );
+	}
+
+	/// <summary>
+	/// ごはんの出現を種類iFoodTypeだけにする(通常時も桃味ジャム使用時も)
+	/// </summary>
+	protected void onlyFood( int iFoodType ) {
+		gcGame.iFoodNRate = gcGame.iFoodNRateItem = iFoodType == 1 ? 1 : 0;
+		gcGame.iFoodRRate = gcGame.iFoodRRateItem = iFoodType == 2 ? 1 : 0;
+		gcGame.iFoodSRRate = gcGame.iFoodSRRateItem = iFoodType == 3 ? 1 : 0;
+	}
+
+	/// <summary>
+	/// ごはんを1つ出して(時間経過)、タップし、食べ終わるまで待つ
+	/// </summary>
+	protected void feed() {
+		GameHost.wait( gcGame.fFoodAppearTime + 0.1f );
+		int iCount = gcGame.listFoodAppear.Count;
+		Assert.Equal( string.Empty, run( "tap UI Root/Panel2/" + gcGame.listFoodAppear[iCount - 1].iNumber ) );
+		waitFor( () => gcGame.listFoodAppear.Count < iCount );
+	}
+
+	/// <summary>
 	/// スクリプトが例外を出していないこと
 	/// </summary>
 	protected void noErrors() {

@@ -28,9 +28,9 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// 1フレーム進める: Start、Update、コルーチンの再開
+		/// 1フレーム進める: Start、入力(actInput: タップ等、Unityと同じくStartの後でUpdateの前)、Update、コルーチンの再開
 		/// </summary>
-		public static void Step( float fDeltaTime ) {
+		public static void Step( float fDeltaTime, Action actInput = null ) {
 			lFrame++;
 			dTime += fDeltaTime;
 			Time.deltaTime = fDeltaTime;
@@ -43,6 +43,9 @@ namespace UnityEngine {
 						startCoroutine( mb, (IEnumerator)objRet, "Start" );
 					}
 				}
+			}
+			if( actInput != null ) {
+				actInput();
 			}
 			foreach( MonoBehaviour mb in list ) {
 				if( mb.bStarted && mb.isActiveAndEnabled ) {
