@@ -16,6 +16,11 @@ namespace UnityEngine {
 		internal static double dTime;
 
 		/// <summary>
+		/// Reset でスタンドイン(SDK等)の状態も起動直後に戻す
+		/// </summary>
+		internal static event Action Resetting;
+
+		/// <summary>
 		/// スクリプトが投げた例外(Unityと同じくログに出して続行する)
 		/// </summary>
 		public static List<Exception> Errors = new List<Exception>();
@@ -100,6 +105,9 @@ namespace UnityEngine {
 			dTime = 0;
 			Time.deltaTime = 0;
 			AudioListener.volume = 1f;
+			if( Resetting != null ) {
+				Resetting();
+			}
 		}
 
 		internal static void callNextFrame( Action act ) {
