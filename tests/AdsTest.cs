@@ -173,7 +173,7 @@ public class AdsTest : GameTest {
 	}
 
 	[Fact]
-	public void WithoutAnAnswerTheAdsStartAfterTheTimeOutWithThePrefabSettings() {
+	public void WithoutAnAnswerOrWithAnErrorTheAdsStartWithThePrefabSettings() {
 		using( SettingsServer server = new SettingsServer( false ) ) {
 			startWith( server.strUrl );
 			run( "wait 4.8" );
@@ -183,5 +183,9 @@ public class AdsTest : GameTest {
 			Assert.Equal( 50, C_Banner.iRateIm );
 			Assert.Contains( "TimeOut", gcAds.C_AdsDebugWWW.strEtc );
 		}
+		startWith( "http://127.0.0.1:1/" );
+		waitFor( () => C_Banner.strNowAdn != null, 1f );
+		Assert.Equal( 50, C_Banner.iRateIm );
+		Assert.Contains( "Ver Error", gcAds.C_AdsDebugWWW.strEtc );
 	}
 }

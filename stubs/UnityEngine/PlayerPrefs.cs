@@ -96,7 +96,7 @@ namespace UnityEngine {
 				string strValue = kv.Value is float ? ( (float)kv.Value ).ToString( "R", CultureInfo.InvariantCulture ) : Convert.ToString( kv.Value, CultureInfo.InvariantCulture );
 				sb.Append( escape( kv.Key ) ).Append( '\t' ).Append( strType ).Append( '\t' ).Append( escape( strValue ) ).Append( '\n' );
 			}
-			File.WriteAllText( strFile, sb.ToString(), Encoding.UTF8 );
+			File.WriteAllText( strFile, sb.ToString(), new UTF8Encoding( false ) );
 		}
 
 		private static string escape( string s ) {
