@@ -41,8 +41,6 @@ public abstract class UITweener : MonoBehaviour {
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	[System.NonSerialized] private float mFactor;
 
-	public float tweenFactor { get { return mFactor; } }
-
 	void Update() {
 		mFactor += 0f < duration ? Time.deltaTime / duration : 1f;
 		if( 1f <= mFactor ) {

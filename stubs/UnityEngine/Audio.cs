@@ -30,9 +30,6 @@ namespace UnityEngine {
 		public void PlayOneShot( AudioClip clip ) {
 			play( clip, "one shot" );
 		}
-		public void Stop() {
-			bPlaying = false;
-		}
 
 		private void play( AudioClip clip, string strHow ) {
 			if( clip == null ) {

@@ -28,7 +28,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// シーンのルートオブジェクト(Hierarchy の並び順)
 		/// </summary>
-		public static GameObject[] Roots {
+		internal static GameObject[] Roots {
 			get { return listSceneObjects.FindAll( go => go.transform.parent == null ).ToArray(); }
 		}
 
@@ -229,9 +229,6 @@ namespace UnityEngine {
 				WWW www = (WWW)co.objWait;
 				www.waitFor( Time.deltaTime );
 				return www.isDone;
-			}
-			if( co.objWait is Coroutine ) {
-				return ( (Coroutine)co.objWait ).bDone;
 			}
 			return co.dResumeTime <= dTime + 1e-9;
 		}

@@ -14,9 +14,6 @@ namespace UnityEngine {
 		public static void Box( Rect position, string text ) {
 			draw( "Box", text );
 		}
-		public static void Label( Rect position, string text ) {
-			draw( "Label", text );
-		}
 		public static void Label( Rect position, string text, GUIStyle style ) {
 			draw( "Label", text );
 		}

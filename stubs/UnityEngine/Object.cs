@@ -52,12 +52,6 @@ namespace UnityEngine {
 			if( isNull( original ) ) {
 				throw new ArgumentException( "The Object you want to instantiate is null." );
 			}
-			if( original is Component ) {
-				Component c = (Component)original;
-				GameObject goClone = EngineHost.cloneObject( c.gameObject );
-				int iIndex = c.gameObject.listComponents.IndexOf( c );
-				return goClone.listComponents[iIndex];
-			}
 			if( original is GameObject ) {
 				return EngineHost.cloneObject( (GameObject)original );
 			}
@@ -104,8 +98,6 @@ namespace UnityEngine {
 
 		public string tag = "Untagged";
 
-		public GameObject() : this( "New Game Object" ) {
-		}
 		public GameObject( string name ) : this( name, true ) {
 		}
 		internal GameObject( string name, bool bScene ) {
@@ -119,7 +111,6 @@ namespace UnityEngine {
 		}
 
 		public Transform transform { get { return tfSelf; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return bActiveSelf; } }
 		public bool activeInHierarchy {
 			get { return bActiveSelf && ( tfSelf.tfParent == null || tfSelf.tfParent.gameObject.activeInHierarchy ); }
@@ -161,14 +152,6 @@ namespace UnityEngine {
 				}
 			}
 			return default( T );
-		}
-		public Component GetComponent( Type type ) {
-			foreach( Component c in listComponents ) {
-				if( type.IsInstanceOfType( c ) ) {
-					return c;
-				}
-			}
-			return null;
 		}
 		public T[] GetComponents<T>() {
 			List<T> list = new List<T>();
@@ -258,22 +241,9 @@ namespace UnityEngine {
 
 		public GameObject gameObject { get { return goOwner; } }
 		public Transform transform { get { return goOwner.transform; } }
-		public string tag { get { return goOwner.tag; } set { goOwner.tag = value; } }
 
 		public T GetComponent<T>() {
 			return goOwner.GetComponent<T>();
-		}
-		public Component GetComponent( Type type ) {
-			return goOwner.GetComponent( type );
-		}
-		public T[] GetComponents<T>() {
-			return goOwner.GetComponents<T>();
-		}
-		public T[] GetComponentsInChildren<T>( bool bIncludeInactive = false ) {
-			return goOwner.GetComponentsInChildren<T>( bIncludeInactive );
-		}
-		public void SendMessage( string methodName, object value = null ) {
-			goOwner.SendMessage( methodName, value );
 		}
 	}
 
@@ -315,13 +285,6 @@ namespace UnityEngine {
 		public void StopCoroutine( string methodName ) {
 			foreach( Coroutine co in EngineHost.listCoroutines ) {
 				if( co.mbOwner == this && co.strName == methodName ) {
-					co.bDone = true;
-				}
-			}
-		}
-		public void StopAllCoroutines() {
-			foreach( Coroutine co in EngineHost.listCoroutines ) {
-				if( co.mbOwner == this ) {
 					co.bDone = true;
 				}
 			}

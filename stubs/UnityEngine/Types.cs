@@ -110,23 +110,11 @@ namespace UnityEngine {
 		public static int RoundToInt( float f ) {
 			return (int)Math.Round( f, MidpointRounding.ToEven );
 		}
-		public static float Abs( float f ) {
-			return Math.Abs( f );
-		}
 		public static int Min( int a, int b ) {
-			return Math.Min( a, b );
-		}
-		public static float Min( float a, float b ) {
 			return Math.Min( a, b );
 		}
 		public static int Max( int a, int b ) {
 			return Math.Max( a, b );
-		}
-		public static float Max( float a, float b ) {
-			return Math.Max( a, b );
-		}
-		public static int Clamp( int value, int min, int max ) {
-			return value < min ? min : ( max < value ? max : value );
 		}
 		public static float Clamp( float value, float min, float max ) {
 			return value < min ? min : ( max < value ? max : value );
@@ -154,13 +142,11 @@ namespace UnityEngine {
 		public static float Range( float min, float max ) {
 			return min + (float)rand.NextDouble() * ( max - min );
 		}
-		public static float value { get { return (float)rand.NextDouble(); } }
 	}
 
 	public static class Time {
 		public static float deltaTime { get; internal set; }
 		public static float time { get { return (float)EngineHost.dTime; } }
-		public static int frameCount { get { return (int)EngineHost.lFrame; } }
 	}
 
 	public static class Screen {

@@ -12,11 +12,9 @@ namespace UnityEngine {
 		private string strError;
 
 		public WWW( string url ) {
-			this.url = url;
 			task = fetch( url );
 		}
 
-		public string url { get; private set; }
 		public bool isDone { get { return task.IsCompleted; } }
 		public string text { get { return task.IsCompletedSuccessfully && strError == null ? task.Result : string.Empty; } }
 		public string error {
