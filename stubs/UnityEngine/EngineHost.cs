@@ -41,7 +41,7 @@ namespace UnityEngine {
 			Time.deltaTime = fDeltaTime;
 			List<MonoBehaviour> list = activeBehaviours();
 			foreach( MonoBehaviour mb in list ) {
-				if( !mb.bStarted && mb.enabled && mb.isActiveAndEnabled ) {
+				if( !mb.bStarted && mb.isActiveAndEnabled ) {
 					mb.bStarted = true;
 					object objRet = call( mb, "Start", null );
 					if( objRet is IEnumerator ) {
