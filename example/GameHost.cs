@@ -71,6 +71,7 @@ public static class GameHost {
 		gcAds.iBannerNumInspector = 1;
 		gcAds.iIconNumInspector = 1;
 		gcAds.bAdsDebug = true;
+		gcAds.goAdfuri = Resources.Load( "Ads/Adfurikun" ) as GameObject;
 		gcAds.CArr_AdsBanner = new AdsDataClass.AdsPropertyBanner[] { new AdsDataClass.AdsPropertyBanner() };
 		gcAds.CArr_AdsBanner[0].goAdsBanner = Resources.Load( "Ads/AdsBanner" ) as GameObject;
 		gcAds.CArr_AdsIcon = new AdsDataClass.AdsPropertyIcon[] { new AdsDataClass.AdsPropertyIcon() };

@@ -11,6 +11,7 @@ public class AdsManagerBanner : MonoBehaviour {
 	#region "Banner Property"
 	public AdsDataClass.AdsDataBanner C_AdsDataBanner = new AdsDataClass.AdsDataBanner();
 	private GameObject goTmp;
+	private AdfurikunUtility gcAdfuri;
 	#endregion
 	//------------------
 	// 関数領域
@@ -35,8 +36,12 @@ public class AdsManagerBanner : MonoBehaviour {
 		C_AdsDataBanner.NendSpotId = C_AdsDataBanner.NendSpotId_Android;
 		C_AdsDataBanner.ImSpotId = C_AdsDataBanner.ImSpotId_Android;
 
-		// 比率が 0 の Adn は使用しない(Adfurikun は SDK が無いので使用しない)
-		C_AdsDataBanner.bUseAdfuri = false;
+		// 比率が 0 の Adn は使用しない(Adfurikun は AdsManager が AdfurikunUtility を作った時のみ)
+		goTmp = GameObject.Find("AdfurikunUtility");
+		if(goTmp != null){
+			gcAdfuri = goTmp.GetComponent<AdfurikunUtility>();
+		}
+		C_AdsDataBanner.bUseAdfuri = (0 < C_AdsDataBanner.iRateAdfuri && gcAdfuri != null);
 		C_AdsDataBanner.bUseNend = (0 < C_AdsDataBanner.iRateNend);
 		C_AdsDataBanner.bUseIm = (0 < C_AdsDataBanner.iRateIm);
 
@@ -55,6 +60,7 @@ public class AdsManagerBanner : MonoBehaviour {
 		if(AdsManager.instance.bAdsDebug){
 			AdsManager.instance.CArr_AdsDebugBanner[C_AdsDataBanner.iNumber].strImIdData = "SpotId : " + C_AdsDataBanner.ImSpotId + "\n";
 			AdsManager.instance.CArr_AdsDebugBanner[C_AdsDataBanner.iNumber].strNend = "ApiKey : " + C_AdsDataBanner.NendApiKey + "\n" + "SpotId : " + C_AdsDataBanner.NendSpotId + "\n";
+			AdsManager.instance.CArr_AdsDebugBanner[C_AdsDataBanner.iNumber].strAdfuri = "AppId : " + C_AdsDataBanner.AdfuriAppId + "\n";
 			setDebug();
 		}
 
@@ -99,6 +105,9 @@ public class AdsManagerBanner : MonoBehaviour {
 		case "nend":
 			C_AdsDataBanner.iDispNumNend ++;
 			break;
+		case "Adfuri":
+			C_AdsDataBanner.iDispNumAdfuri ++;
+			break;
 		}
 
 		setShow(C_AdsDataBanner.strNowAdn, true);
@@ -126,6 +135,7 @@ public class AdsManagerBanner : MonoBehaviour {
 
 		setShow("imobile", false);
 		setShow("nend", false);
+		setShow("Adfuri", false);
 
 		C_AdsDataBanner.strPrevAdn = C_AdsDataBanner.strNowAdn;
 		C_AdsDataBanner.strNowAdn = null;
@@ -154,6 +164,16 @@ public class AdsManagerBanner : MonoBehaviour {
 				}
 			}
 			break;
+		case "Adfuri":
+			if(gcAdfuri != null){
+				if(bShow){
+					gcAdfuri.showBanner(C_AdsDataBanner.AdfuriAppId);
+				}
+				else{
+					gcAdfuri.hideBanner();
+				}
+			}
+			break;
 		}
 	}
 	//--------------------------------------
@@ -172,6 +192,7 @@ public class AdsManagerBanner : MonoBehaviour {
 	private string getDispersionAdn(){
 		int iRateIm = 0;
 		int iRateNend = 0;
+		int iRateAdfuri = 0;
 
 		if(C_AdsDataBanner.bUseIm && C_AdsDataBanner.bImPrepara){
 			iRateIm = C_AdsDataBanner.iRateIm;
@@ -179,15 +200,22 @@ public class AdsManagerBanner : MonoBehaviour {
 		if(C_AdsDataBanner.bUseNend){
 			iRateNend = C_AdsDataBanner.iRateNend;
 		}
+		if(C_AdsDataBanner.bUseAdfuri){
+			iRateAdfuri = C_AdsDataBanner.iRateAdfuri;
+		}
 
-		if(iRateIm + iRateNend <= 0){
+		if(iRateIm + iRateNend + iRateAdfuri <= 0){
 			return null;
 		}
 
-		if(Random.Range(0, iRateIm + iRateNend) < iRateIm){
+		int iRandom = Random.Range(0, iRateIm + iRateNend + iRateAdfuri);
+		if(iRandom < iRateIm){
 			return "imobile";
 		}
-		return "nend";
+		if(iRandom < iRateIm + iRateNend){
+			return "nend";
+		}
+		return "Adfuri";
 	}
 	//--------------------------------------
 	// Imobile の表示位置(dp)
@@ -211,8 +239,8 @@ public class AdsManagerBanner : MonoBehaviour {
 	private void setDebug(){
 		AdsManager.instance.CArr_AdsDebugBanner[C_AdsDataBanner.iNumber].strNowAdn = "NowAdn : " + (C_AdsDataBanner.strNowAdn ?? "None") + "\n";
 		AdsManager.instance.CArr_AdsDebugBanner[C_AdsDataBanner.iNumber].strEtc =
-			"Rate Im " + C_AdsDataBanner.iRateIm + " / Nend " + C_AdsDataBanner.iRateNend + "\n" +
-			"DispNum Im " + C_AdsDataBanner.iDispNumIm + " / Nend " + C_AdsDataBanner.iDispNumNend + "\n" +
+			"Rate Im " + C_AdsDataBanner.iRateIm + " / Nend " + C_AdsDataBanner.iRateNend + " / Adfuri " + C_AdsDataBanner.iRateAdfuri + "\n" +
+			"DispNum Im " + C_AdsDataBanner.iDispNumIm + " / Nend " + C_AdsDataBanner.iDispNumNend + " / Adfuri " + C_AdsDataBanner.iDispNumAdfuri + "\n" +
 			"SwitchTime " + C_AdsDataBanner.fSwitchTime + "\n";
 	}
 	#endregion

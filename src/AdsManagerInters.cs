@@ -11,6 +11,8 @@ public class AdsManagerInters : MonoBehaviour {
 	#region "Inters Property"
 	public AdsDataClass.AdsDataInters C_AdsDataInters = new AdsDataClass.AdsDataInters();
 	private GameObject goTmp;
+	private AdfurikunUtility gcAdfuri;
+	private AidInterstitial gcAid;
 
 	/// <summary>
 	/// 表示待ちの Interstitial
@@ -45,9 +47,17 @@ public class AdsManagerInters : MonoBehaviour {
 		C_AdsDataInters.C_AdsDataWInters.E_AdnWI1 = C_AdsDataInters.C_AdsDataWInters.E_AdnWI_Android1;
 		C_AdsDataInters.C_AdsDataWInters.E_AdnWI2 = C_AdsDataInters.C_AdsDataWInters.E_AdnWI_Android2;
 
-		// Adfurikun・AID は SDK が無いので使用しない
-		C_AdsDataInters.bUseAdfuri = false;
-		C_AdsDataInters.bUseAid = false;
+		// U の比率か W の指定にある Adn を使用(Adfurikun は AdsManager が AdfurikunUtility を作った時のみ)
+		goTmp = GameObject.Find("AdfurikunUtility");
+		if(goTmp != null){
+			gcAdfuri = goTmp.GetComponent<AdfurikunUtility>();
+		}
+		C_AdsDataInters.bUseAdfuri = (gcAdfuri != null && (0 < C_AdsDataInters.C_AdsDataUInters.iRateAdfuri
+			|| C_AdsDataInters.C_AdsDataWInters.E_AdnWI1 == AdsDataClass.enumAdnWInters.Adfuri
+			|| C_AdsDataInters.C_AdsDataWInters.E_AdnWI2 == AdsDataClass.enumAdnWInters.Adfuri));
+		C_AdsDataInters.bUseAid = (0 < C_AdsDataInters.C_AdsDataUInters.iRateAid
+			|| C_AdsDataInters.C_AdsDataWInters.E_AdnWI1 == AdsDataClass.enumAdnWInters.Aid
+			|| C_AdsDataInters.C_AdsDataWInters.E_AdnWI2 == AdsDataClass.enumAdnWInters.Aid);
 		C_AdsDataInters.bUseNend = (0 < C_AdsDataInters.C_AdsDataUInters.iRateNend
 			|| C_AdsDataInters.C_AdsDataWInters.E_AdnWI1 == AdsDataClass.enumAdnWInters.Nend
 			|| C_AdsDataInters.C_AdsDataWInters.E_AdnWI2 == AdsDataClass.enumAdnWInters.Nend);
@@ -56,27 +66,37 @@ public class AdsManagerInters : MonoBehaviour {
 			|| C_AdsDataInters.C_AdsDataWInters.E_AdnWI2 == AdsDataClass.enumAdnWInters.imobile);
 
 		//--------------------------------------
-		// Nend Gameobject 作成
+		// Nend・AID Gameobject 作成
 		//--------------------------------------
 		if(C_AdsDataInters.bUseNend){
-			goTmp = Instantiate(C_AdsDataInters.goNend) as GameObject;
-			goTmp.name = C_AdsDataInters.goNend.name;
-			goTmp.transform.parent = this.transform;
-
-			C_AdsDataInters.gcNend = goTmp.GetComponent<NendAdInterstitial>();
+			C_AdsDataInters.gcNend = getAdnInstance(C_AdsDataInters.goNend).GetComponent<NendAdInterstitial>();
 			C_AdsDataInters.gcNend.Load(C_AdsDataInters.NendApiKey, C_AdsDataInters.NendSpotId);
+		}
+		if(C_AdsDataInters.bUseAid){
+			gcAid = getAdnInstance(C_AdsDataInters.goAid).GetComponent<AidInterstitial>();
+			gcAid.Load(C_AdsDataInters.AidId);
 		}
 
 		if(AdsManager.instance.bAdsDebug){
 			AdsManager.instance.C_AdsDebugInters.strImIdData = "SpotId : " + C_AdsDataInters.ImSpotId + "\n";
 			AdsManager.instance.C_AdsDebugInters.strEtc +=
-				"Rate Im " + C_AdsDataInters.C_AdsDataUInters.iRateIm + " / Nend " + C_AdsDataInters.C_AdsDataUInters.iRateNend + "\n" +
+				"Rate Im " + C_AdsDataInters.C_AdsDataUInters.iRateIm + " / Nend " + C_AdsDataInters.C_AdsDataUInters.iRateNend +
+				" / Adfuri " + C_AdsDataInters.C_AdsDataUInters.iRateAdfuri + " / Aid " + C_AdsDataInters.C_AdsDataUInters.iRateAid + "\n" +
 				"Frequency " + C_AdsDataInters.C_AdsDataUInters.iFrequency + " Interval " + C_AdsDataInters.C_AdsDataUInters.fInterval + "\n" +
 				"W1 " + C_AdsDataInters.C_AdsDataWInters.E_AdnWI1 + " / W2 " + C_AdsDataInters.C_AdsDataWInters.E_AdnWI2 + "\n";
 		}
 
 		// garbage collection
 		goTmp = null;
+	}
+	//--------------------------------------
+	// Adn のプレハブを子として生成
+	//--------------------------------------
+	private GameObject getAdnInstance(GameObject goPrefab){
+		goTmp = Instantiate(goPrefab) as GameObject;
+		goTmp.name = goPrefab.name;
+		goTmp.transform.parent = this.transform;
+		return goTmp;
 	}
 	//--------------------------------------
 	// Imobile の準備
@@ -129,12 +149,19 @@ public class AdsManagerInters : MonoBehaviour {
 		case "nend":
 			C_AdsDataInters.C_AdsDataUInters.iDispNumNend ++;
 			break;
+		case "Adfuri":
+			C_AdsDataInters.C_AdsDataUInters.iDispNumAdfuri ++;
+			break;
+		case "Aid":
+			C_AdsDataInters.C_AdsDataUInters.iDispNumAid ++;
+			break;
 		}
 
 		if(AdsManager.instance.bAdsDebug){
 			AdsManager.instance.C_AdsDebugInters.strNowAdn = "NowAdn : " + (S_IntersWait.strAdn ?? "None") + "\n";
 			AdsManager.instance.C_AdsDebugInters.strEtc += "U " + (S_IntersWait.strAdn ?? "None") + " after " + fInterval +
-				" (DispNum Im " + C_AdsDataInters.C_AdsDataUInters.iDispNumIm + " / Nend " + C_AdsDataInters.C_AdsDataUInters.iDispNumNend + ")\n";
+				" (DispNum Im " + C_AdsDataInters.C_AdsDataUInters.iDispNumIm + " / Nend " + C_AdsDataInters.C_AdsDataUInters.iDispNumNend +
+				" / Adfuri " + C_AdsDataInters.C_AdsDataUInters.iDispNumAdfuri + " / Aid " + C_AdsDataInters.C_AdsDataUInters.iDispNumAid + ")\n";
 		}
 
 		StartCoroutine("scShowInters", S_IntersWait);
@@ -190,6 +217,12 @@ public class AdsManagerInters : MonoBehaviour {
 		case "nend":
 			C_AdsDataInters.gcNend.Show();
 			break;
+		case "Adfuri":
+			gcAdfuri.showIntersAd();
+			break;
+		case "Aid":
+			gcAid.Show();
+			break;
 		}
 	}
 	//--------------------------------------
@@ -201,6 +234,8 @@ public class AdsManagerInters : MonoBehaviour {
 	private string getDispersionAdn(){
 		int iRateIm = 0;
 		int iRateNend = 0;
+		int iRateAdfuri = 0;
+		int iRateAid = 0;
 
 		if(C_AdsDataInters.bUseIm && C_AdsDataInters.bImPrepara){
 			iRateIm = C_AdsDataInters.C_AdsDataUInters.iRateIm;
@@ -208,15 +243,28 @@ public class AdsManagerInters : MonoBehaviour {
 		if(C_AdsDataInters.bUseNend){
 			iRateNend = C_AdsDataInters.C_AdsDataUInters.iRateNend;
 		}
+		if(C_AdsDataInters.bUseAdfuri){
+			iRateAdfuri = C_AdsDataInters.C_AdsDataUInters.iRateAdfuri;
+		}
+		if(C_AdsDataInters.bUseAid){
+			iRateAid = C_AdsDataInters.C_AdsDataUInters.iRateAid;
+		}
 
-		if(iRateIm + iRateNend <= 0){
+		if(iRateIm + iRateNend + iRateAdfuri + iRateAid <= 0){
 			return null;
 		}
 
-		if(Random.Range(0, iRateIm + iRateNend) < iRateIm){
+		int iRandom = Random.Range(0, iRateIm + iRateNend + iRateAdfuri + iRateAid);
+		if(iRandom < iRateIm){
 			return "imobile";
 		}
-		return "nend";
+		if(iRandom < iRateIm + iRateNend){
+			return "nend";
+		}
+		if(iRandom < iRateIm + iRateNend + iRateAdfuri){
+			return "Adfuri";
+		}
+		return "Aid";
 	}
 	//--------------------------------------
 	// W の Adn 名(使用できなければ null)
@@ -231,6 +279,16 @@ public class AdsManagerInters : MonoBehaviour {
 		case AdsDataClass.enumAdnWInters.Nend:
 			if(C_AdsDataInters.bUseNend){
 				return "nend";
+			}
+			break;
+		case AdsDataClass.enumAdnWInters.Adfuri:
+			if(C_AdsDataInters.bUseAdfuri){
+				return "Adfuri";
+			}
+			break;
+		case AdsDataClass.enumAdnWInters.Aid:
+			if(C_AdsDataInters.bUseAid){
+				return "Aid";
 			}
 			break;
 		}

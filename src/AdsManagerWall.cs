@@ -9,6 +9,7 @@ public class AdsManagerWall : MonoBehaviour {
 	//------------------
 	#region "Wall Property"
 	public AdsDataClass.AdsDataWall C_AdsDataWall = new AdsDataClass.AdsDataWall();
+	private AdfurikunUtility gcAdfuri;
 	#endregion
 	//------------------
 	// 関数領域
@@ -31,7 +32,11 @@ public class AdsManagerWall : MonoBehaviour {
 		C_AdsDataWall.ImSpotId = C_AdsDataWall.ImSpotId_Android;
 		C_AdsDataWall.AppliPromotionApiKey = C_AdsDataWall.AppliPromotionApiKey_Android;
 
-		// 指定先の Adn を使用(Adfurikun は SDK が無いので使用しない)
+		// 指定先の Adn を使用(Adfurikun は AdsManager が AdfurikunUtility を作った時のみ)
+		GameObject goAdfuri = GameObject.Find("AdfurikunUtility");
+		if(goAdfuri != null){
+			gcAdfuri = goAdfuri.GetComponent<AdfurikunUtility>();
+		}
 		C_AdsDataWall.bUseAppliPromotion = false;
 		C_AdsDataWall.bUseIm = false;
 		C_AdsDataWall.bUseAdfuri = false;
@@ -42,6 +47,9 @@ public class AdsManagerWall : MonoBehaviour {
 				break;
 			case AdsDataClass.enumAdnWall_Android.imobile:
 				C_AdsDataWall.bUseIm = true;
+				break;
+			case AdsDataClass.enumAdnWall_Android.Adfuri:
+				C_AdsDataWall.bUseAdfuri = (gcAdfuri != null);
 				break;
 			}
 		}
@@ -77,6 +85,11 @@ public class AdsManagerWall : MonoBehaviour {
 			break;
 		case "imobile":
 			IMobileSdkAdsUnityPlugin.show(C_AdsDataWall.ImSpotId);
+			break;
+		case "Adfuri":
+			if(gcAdfuri != null){
+				gcAdfuri.showWallAd();
+			}
 			break;
 		}
 

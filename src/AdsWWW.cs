@@ -68,7 +68,7 @@ public class AdsWWW : MonoBehaviour {
 		setDebug("Ver : " + strVer + " (Saved : " + PlayerPrefs.GetString(strPPKeyVer) + ")");
 
 		//--------------------------------------
-		// Ver が違えば Setting を取得して保存
+		// Ver が違えば Setting を取得し、反映できたら保存
 		//--------------------------------------
 		if(strVer != PlayerPrefs.GetString(strPPKeyVer)){
 			setDebug("Setting Load : " + strURL + AdsManager.instance.C_AdsWWWInfo.Setting);
@@ -81,13 +81,15 @@ public class AdsWWW : MonoBehaviour {
 				yield break;
 			}
 
+			setSetting(wwwSetting.text);
 			PlayerPrefs.SetString(strPPKeyVer, strVer);
 			PlayerPrefs.SetString(strPPKeySetting, wwwSetting.text);
 			PlayerPrefs.Save();
 			setDebug("Setting Saved");
 		}
-
-		setSetting(PlayerPrefs.GetString(strPPKeySetting));
+		else{
+			setSetting(PlayerPrefs.GetString(strPPKeySetting));
+		}
 		setAdAwake();
 	}
 	//--------------------------------------

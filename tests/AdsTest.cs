@@ -13,25 +13,33 @@ using Xunit;
 public class AdsTest : GameTest {
 	private AdsDataClass.AdsDataBanner C_Banner { get { return gcAds.CArr_AdsBanner[0].gcAdsBanner.C_AdsDataBanner; } }
 
+	private AdsDataClass.AdsDataUInters C_UInters { get { return gcAds.C_AdsInters.gcAdsInters.C_AdsDataInters.C_AdsDataUInters; } }
+
 	private int countLog( string strPart ) {
 		return listLog.FindAll( s => s.Contains( strPart ) ).Count;
 	}
+	private int countIntersShown() {
+		return countLog( "NendAdInterstitial (spot 1003) shown" ) + countLog( "full-screen ad (spot 200003) shown" )
+			+ countLog( "Adfurikun: interstitial shown" ) + countLog( "AID: interstitial (dev-aid-inters-id) shown" );
+	}
 
 	[Fact]
-	public void TheBannerShowsAtStartAndIsPickedByTheRatesOnceIMobileIsReady() {
+	public void TheBannerShowsAtStartAndIsPickedByTheRatesAmongItsNetworksOnceIMobileIsReady() {
 		startGame();
-		Assert.Equal( "nend", C_Banner.strNowAdn );
-		Assert.Equal( 1, countLog( "NendAdBanner (spot 1001) shown" ) );
+		Assert.NotEqual( "imobile", C_Banner.strNowAdn );
 		run( "wait 0.2" );
 		Assert.True( C_Banner.bImPrepara );
 		Assert.True( gcAds.C_AdsInters.gcAdsInters.C_AdsDataInters.bImPrepara );
 		Assert.Equal( 1, countLog( "(spot 200001) hidden" ) );
-		C_Banner.iRateNend = 0;
+		run( "wait 400" );
+		Assert.True( 0 < C_Banner.iDispNumIm && 0 < C_Banner.iDispNumNend && 0 < C_Banner.iDispNumAdfuri );
+		Assert.Equal( 21, C_Banner.iDispNumIm + C_Banner.iDispNumNend + C_Banner.iDispNumAdfuri );
+		C_Banner.iRateNend = C_Banner.iRateAdfuri = 0;
 		run( "wait 61" );
 		Assert.Equal( "imobile", C_Banner.strNowAdn );
-		Assert.Equal( 1, C_Banner.iDispNumNend );
-		Assert.Equal( 3, C_Banner.iDispNumIm );
-		Assert.Equal( 1, countLog( "NendAdBanner (spot 1001) hidden" ) );
+		Assert.Equal( 24, C_Banner.iDispNumIm + C_Banner.iDispNumNend + C_Banner.iDispNumAdfuri );
+		Assert.Equal( countLog( "NendAdBanner (spot 1001) shown" ), countLog( "NendAdBanner (spot 1001) hidden" ) );
+		Assert.Equal( countLog( "Adfurikun: banner (dev-adfuri-banner-appid) shown" ), countLog( "Adfurikun: banner (dev-adfuri-banner-appid) hidden" ) );
 		noErrors();
 	}
 
@@ -39,21 +47,24 @@ public class AdsTest : GameTest {
 	public void TheIconHidesWhileAPopUpIsOpen() {
 		startGame();
 		AdsDataClass.AdsDataIcon C_Icon = gcAds.CArr_AdsIcon[0].gcAdsIcon.C_AdsDataIcon;
-		Assert.NotNull( C_Icon.strNowAdn );
+		Assert.Equal( "nend", C_Icon.strNowAdn );
 		run( "tap UI Root/Panel3/Header/Help", "wait 0.6" );
-		Assert.Null( C_Icon.strNowAdn );
+		Assert.Equal( 1, countLog( "NendAdIcon (spot 1002) hidden" ) );
+		listLog.Clear();
 		run( "tap UI Root/Panel4/Help/Close" );
-		Assert.NotNull( C_Icon.strNowAdn );
+		Assert.Equal( 1, countLog( C_Icon.strNowAdn == "nend" ? "NendAdIcon (spot 1002) shown" : "(spot 200002) shown" ) );
 	}
 
 	[Fact]
-	public void AnInterstitialShowsEachTimeWithoutFrequency() {
+	public void AnInterstitialShowsEachTimeWithoutFrequencyDrawnAmongItsFourNetworks() {
 		startGame();
 		run( "wait 0.2" );
-		for( int i = 0; i < 3; i++ ) {
-			run( "send AdsManager testIntersUFrequencyOff", "wait 1.5" );
+		for( int i = 0; i < 20; i++ ) {
+			run( "send AdsManager ctrlShowIntersU False", "wait 1.5" );
 		}
-		Assert.Equal( 3, countLog( "NendAdInterstitial (spot 1003) shown" ) + countLog( "full-screen ad (spot 200003) shown" ) );
+		Assert.Equal( 20, countIntersShown() );
+		Assert.True( 0 < C_UInters.iDispNumIm && 0 < C_UInters.iDispNumNend && 0 < C_UInters.iDispNumAdfuri && 0 < C_UInters.iDispNumAid );
+		noErrors();
 	}
 
 	[Fact]
@@ -63,15 +74,31 @@ public class AdsTest : GameTest {
 		for( int i = 0; i < 4; i++ ) {
 			run( "send AdsManager testIntersUFrequencyOn", "wait 1.5" );
 		}
-		Assert.Equal( 2, countLog( "NendAdInterstitial (spot 1003) shown" ) + countLog( "full-screen ad (spot 200003) shown" ) );
+		Assert.Equal( 2, countIntersShown() );
+	}
+
+	[Fact]
+	public void InJapaneseWShowsW1AfterFInterval1AndW2OnlyEveryIWFrequencyThAfterFInterval2() {
+		Application.systemLanguage = SystemLanguage.Japanese;
+		startGame();
+		run( "wait 0.2", "send AdsManager ctrlShowIntersW", "wait 1.5" );
+		Assert.Equal( 1, countLog( "Adfurikun: interstitial shown" ) );
+		Assert.Equal( 0, countLog( "AID: interstitial" ) );
+		run( "send AdsManager ctrlShowIntersW", "wait 1.3" );
+		Assert.Equal( 2, countLog( "Adfurikun: interstitial shown" ) );
+		Assert.Equal( 0, countLog( "AID: interstitial" ) );
+		run( "wait 0.2" );
+		Assert.Equal( 1, countLog( "AID: interstitial (dev-aid-inters-id) shown" ) );
+		Assert.Equal( 0, C_UInters.iDispNumAdfuri + C_UInters.iDispNumAid );
 	}
 
 	[Fact]
 	public void TheWallButtonsShowTheWallOfTheirTargetsNetwork() {
 		startGame();
-		run( "wait 0.2", "tap UI Root/Panel3/Header/wallAd", "tap UI Root/Panel3/Header/wallAd/wallAd2", "wait 0.2" );
+		run( "wait 0.2", "tap UI Root/Panel3/Header/wallAd", "tap UI Root/Panel3/Header/wallAd/wallAd2", "send AdsManager testWallAdn Adfuri", "wait 0.2" );
 		Assert.Equal( 1, countLog( "AppliPromotion: wall (dev-appli-promotion-apikey) shown" ) );
 		Assert.Equal( 1, countLog( "full-screen ad (spot 200004) shown" ) );
+		Assert.Equal( 1, countLog( "Adfurikun: wall shown" ) );
 		Assert.Contains( "Im Wall Did Show", gcAds.C_AdsDebugWall.strImState );
 	}
 
@@ -83,20 +110,20 @@ public class AdsTest : GameTest {
 			run( "send AdsManager imobileSdkAdsSpotDidFail 200001" );
 		}
 		Assert.Equal( 5, C_Banner.iImShowMiss );
-		Assert.Equal( 50, C_Banner.iRateIm );
+		Assert.Equal( 40, C_Banner.iRateIm );
 		run( "send AdsManager imobileSdkAdsSpotDidFail 200001" );
 		Assert.Equal( 0, C_Banner.iRateIm );
 		Assert.False( C_Banner.bUseIm );
-		Assert.Equal( "nend", C_Banner.strNowAdn );
+		int iDispNumIm = C_Banner.iDispNumIm;
 		run( "wait 61" );
-		Assert.Equal( "nend", C_Banner.strNowAdn );
+		Assert.Equal( iDispNumIm, C_Banner.iDispNumIm );
 	}
 
 	[Fact]
 	public void TheDebugOverlayShowsTheTextsThatTestShowDispLogToggles() {
 		startGame();
 		run( "send AdsManager testShowDispLog Banner0", "gui" );
-		Assert.Contains( listLog, s => s.Contains( "バナー０詳細情報" ) && s.Contains( "SpotId : 200001" ) );
+		Assert.Contains( listLog, s => s.Contains( "バナー０詳細情報" ) && s.Contains( "SpotId : 200001" ) && s.Contains( "AppId : dev-adfuri-banner-appid" ) );
 		listLog.Clear();
 		run( "send AdsManager testShowDispLog Banner0", "send AdsManager testShowDispLog WWW", "gui" );
 		Assert.DoesNotContain( listLog, s => s.Contains( "バナー０詳細情報" ) );
@@ -105,7 +132,7 @@ public class AdsTest : GameTest {
 
 	#region===Settings server===
 	/// <summary>
-	/// stubs/AdsServer をこのマシンで配る(bAnswer が false なら接続を受けても答えない)
+	/// stubs/AdsServer をこのマシンで配る(bAnswer が false なら接続を受けても答えない。strSetting があれば Setting はその中身)
 	/// </summary>
 	private sealed class SettingsServer : IDisposable {
 		public readonly string strUrl;
@@ -113,7 +140,7 @@ public class AdsTest : GameTest {
 		private readonly TcpListener tl = new TcpListener( IPAddress.Loopback, 0 );
 		private readonly string strRoot;
 
-		public SettingsServer( bool bAnswer ) {
+		public SettingsServer( bool bAnswer, string strSetting = null ) {
 			strRoot = AppContext.BaseDirectory;
 			while( !Directory.Exists( Path.Combine( strRoot, "stubs", "AdsServer" ) ) ) {
 				strRoot = Path.GetDirectoryName( strRoot.TrimEnd( '/' ) );
@@ -121,10 +148,10 @@ public class AdsTest : GameTest {
 			strRoot = Path.Combine( strRoot, "stubs", "AdsServer" );
 			tl.Start();
 			strUrl = "http://127.0.0.1:" + ( (IPEndPoint)tl.LocalEndpoint ).Port + "/";
-			new Thread( () => serve( bAnswer ) ) { IsBackground = true }.Start();
+			new Thread( () => serve( bAnswer, strSetting ) ) { IsBackground = true }.Start();
 		}
 
-		private void serve( bool bAnswer ) {
+		private void serve( bool bAnswer, string strSetting ) {
 			try {
 				while( true ) {
 					TcpClient tc = tl.AcceptTcpClient();
@@ -139,6 +166,9 @@ public class AdsTest : GameTest {
 						}
 						string strFile = Path.Combine( strRoot, strPath.TrimStart( '/' ) );
 						byte[] byBody = File.Exists( strFile ) ? File.ReadAllBytes( strFile ) : new byte[0];
+						if( strSetting != null && strPath.EndsWith( "Setting.json" ) ) {
+							byBody = System.Text.Encoding.UTF8.GetBytes( strSetting );
+						}
 						string strHead = ( File.Exists( strFile ) ? "HTTP/1.1 200 OK" : "HTTP/1.1 404 Not Found" ) + "\r\nContent-Length: " + byBody.Length + "\r\nConnection: close\r\n\r\n";
 						ns.Write( System.Text.Encoding.ASCII.GetBytes( strHead ) );
 						ns.Write( byBody );
@@ -156,16 +186,23 @@ public class AdsTest : GameTest {
 	#endregion
 
 	[Fact]
-	public void TheRatesComeFromTheDownloadedSettingsAndAnUnchangedVersionIsNotDownloadedAgain() {
-		using( SettingsServer server = new SettingsServer( true ) ) {
+	public void TheRatesComeFromTheDownloadedSettingsAndOnlyASettingThatWasReadIsKeptWithItsVersion() {
+		using( SettingsServer server = new SettingsServer( true, "not JSON" ) ) {
 			startWith( server.strUrl );
 			waitFor( () => C_Banner.strNowAdn != null, 6f );
-			Assert.Equal( 80, C_Banner.iRateIm );
-			Assert.Equal( 20, C_Banner.iRateNend );
+			Assert.Equal( 40, C_Banner.iRateIm );
+			Assert.Equal( string.Empty, PlayerPrefs.GetString( "AdsWWWVer" ) );
+		}
+		using( SettingsServer server = new SettingsServer( true ) ) {
+			GameHost.start( strPrefs, server.strUrl );
+			waitFor( () => C_Banner.strNowAdn != null, 6f );
+			Assert.Equal( 50, C_Banner.iRateIm );
+			Assert.Equal( 30, C_Banner.iRateAdfuri );
+			Assert.Equal( 30, gcAds.C_AdsInters.gcAdsInters.C_AdsDataInters.C_AdsDataUInters.iRateAid );
 			Assert.Equal( new[] { "/Dev/Android_Ver.txt", "/Dev/Android_Setting.json" }, server.listPaths );
 			GameHost.start( strPrefs, server.strUrl );
 			waitFor( () => C_Banner.strNowAdn != null, 6f );
-			Assert.Equal( 80, C_Banner.iRateIm );
+			Assert.Equal( 50, C_Banner.iRateIm );
 			Assert.Equal( 3, server.listPaths.Count );
 			Assert.Contains( "Setting Applied", gcAds.C_AdsDebugWWW.strEtc );
 		}
@@ -179,13 +216,13 @@ public class AdsTest : GameTest {
 			run( "wait 4.8" );
 			Assert.Null( C_Banner.strNowAdn );
 			run( "wait 0.4" );
-			Assert.Equal( "nend", C_Banner.strNowAdn );
-			Assert.Equal( 50, C_Banner.iRateIm );
+			Assert.NotNull( C_Banner.strNowAdn );
+			Assert.Equal( 40, C_Banner.iRateIm );
 			Assert.Contains( "TimeOut", gcAds.C_AdsDebugWWW.strEtc );
 		}
 		startWith( "http://127.0.0.1:1/" );
 		waitFor( () => C_Banner.strNowAdn != null, 1f );
-		Assert.Equal( 50, C_Banner.iRateIm );
+		Assert.Equal( 40, C_Banner.iRateIm );
 		Assert.Contains( "Ver Error", gcAds.C_AdsDebugWWW.strEtc );
 	}
 }

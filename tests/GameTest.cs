@@ -17,6 +17,7 @@ public abstract class GameTest : IDisposable {
 	protected GameTest() {
 		Application.logMessageReceived += onLog;
 		UnityEngine.Random.InitState( 1 );
+		Application.systemLanguage = SystemLanguage.English;
 	}
 
 	public void Dispose() {

@@ -1,22 +1,17 @@
 using Xunit;
 
 /// <summary>
-/// PPMngの保存: 値がファイルに書かれ、次の起動で戻る
+/// PPMngの保存: ゲームがまだ呼ばない値(Twitter・LINEのLv、指定加算のお金)と、下がらないLvが次の起動で戻る
 /// </summary>
 public class SaveTest : GameTest {
 	[Fact]
-	public void PPMngKeepsItsDataAcrossARestart() {
+	public void PPMngKeepsItsOwnValuesAcrossARestartAndTheLevelNeverGoesDown() {
 		startGame( "Money", 10 );
-		gcPP.setPPAddMoney();
-		gcPP.setPPHaveItem( 3 );
-		gcPP.setPPNowLv( 4 );
-		gcPP.setPPNowLv( 2 );
-		gcPP.setPPAddFoodAppearNum( 2 );
+		run( "send GameMng setTwitterLv 3", "send GameMng setLineLv 5", "send GameMng setPPAddMoneyPlus 7", "send GameMng setPPNowLv 4", "send GameMng setPPNowLv 2" );
 		GameHost.start( strPrefs );
-		Assert.Equal( 12, gcPP.iHaveMoney );
-		Assert.Equal( 3, gcPP.iHaveItem );
+		Assert.Equal( 3, gcPP.getTwitterLv() );
+		Assert.Equal( 5, gcPP.getLineLv() );
+		Assert.Equal( 17, gcPP.iHaveMoney );
 		Assert.Equal( 4, gcPP.iNowlv );
-		Assert.Equal( 1, gcPP.getPPFoodAppearNum( 2 ) );
-		Assert.Equal( "levelnumber04", sprite( "UI Root/Panel3/Header/Status/Lv" ) );
 	}
 }

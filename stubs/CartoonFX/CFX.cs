@@ -4,7 +4,7 @@
 using UnityEngine;
 
 public class CFX_AutoStopLoopedEffect : MonoBehaviour {
-	public float effectDuration = 2.5f;
+	private float effectDuration = 2.5f;
 	private float fTimer;
 
 	void Update() {

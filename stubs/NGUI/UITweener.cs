@@ -14,7 +14,7 @@ public class EventDelegate {
 		mCallback = call;
 	}
 
-	public void Execute() {
+	internal void Execute() {
 		if( mCallback != null ) {
 			mCallback();
 		}
@@ -29,7 +29,7 @@ public class EventDelegate {
 		list.Add( del );
 		return del;
 	}
-	public static void Execute( List<EventDelegate> list ) {
+	internal static void Execute( List<EventDelegate> list ) {
 		foreach( EventDelegate del in list.ToArray() ) {
 			del.Execute();
 		}

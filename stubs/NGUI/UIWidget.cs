@@ -8,7 +8,7 @@ public class UIWidget : MonoBehaviour {
 	[SerializeField] private int mDepth;
 
 	public Color color { get { return mColor; } set { mColor = value; } }
-	public float alpha { get { return mColor.a; } set { mColor.a = value; } }
+	internal float alpha { get { return mColor.a; } set { mColor.a = value; } }
 	public int depth { get { return mDepth; } set { mDepth = value; } }
 }
 

@@ -1,14 +1,14 @@
 // Stand-in for UnityEngine's AndroidJavaObject / AndroidJavaClass (there is no phone here): only the
-// phone's DisplayMetrics that AdsManager reads; getMetrics fills density from DisplayDensity,
-// which the host sets.
+// phone's DisplayMetrics that AdsManager reads; getMetrics fills density from DisplayDensity
+// (a phone of density 2).
 using System.Collections.Generic;
 
 namespace UnityEngine {
 	public class AndroidJavaObject {
 		/// <summary>
-		/// 画面の density(ホストが決める)
+		/// 画面の density
 		/// </summary>
-		public static float DisplayDensity = 2f;
+		private static float DisplayDensity = 2f;
 
 		private readonly string strClass;
 		private readonly Dictionary<string, object> dicFields = new Dictionary<string, object>();

@@ -96,7 +96,7 @@ namespace UnityEngine {
 		[NonSerialized] internal List<Component> listComponents = new List<Component>();
 		[NonSerialized] private Transform tfSelf;
 
-		public string tag = "Untagged";
+		internal string tag = "Untagged";
 
 		public GameObject( string name ) : this( name, true ) {
 		}
@@ -112,7 +112,7 @@ namespace UnityEngine {
 
 		public Transform transform { get { return tfSelf; } }
 		public bool activeSelf { get { return bActiveSelf; } }
-		public bool activeInHierarchy {
+		internal bool activeInHierarchy {
 			get { return bActiveSelf && ( tfSelf.tfParent == null || tfSelf.tfParent.gameObject.activeInHierarchy ); }
 		}
 
@@ -254,7 +254,7 @@ namespace UnityEngine {
 		[SerializeField] private bool mEnabled = true;
 
 		public bool enabled { get { return mEnabled; } set { mEnabled = value; } }
-		public bool isActiveAndEnabled { get { return mEnabled && !bDestroyed && goOwner.activeInHierarchy; } }
+		internal bool isActiveAndEnabled { get { return mEnabled && !bDestroyed && goOwner.activeInHierarchy; } }
 	}
 
 	/// <summary>
@@ -266,9 +266,6 @@ namespace UnityEngine {
 
 		public bool useGUILayout { get; set; }
 
-		public Coroutine StartCoroutine( IEnumerator routine ) {
-			return EngineHost.startCoroutine( this, routine, null );
-		}
 		public Coroutine StartCoroutine( string methodName ) {
 			return StartCoroutine( methodName, null );
 		}

@@ -17,7 +17,6 @@ namespace UnityEngine {
 		[NonSerialized] private double dStopTime;
 
 		public bool loop { get { return bLoop; } set { bLoop = value; } }
-		public float duration { get { return fDuration; } set { fDuration = value; } }
 
 		public void Stop() {
 			if( !bStopped ) {
@@ -25,7 +24,7 @@ namespace UnityEngine {
 				dStopTime = EngineHost.dTime;
 			}
 		}
-		public bool IsAlive() {
+		internal bool IsAlive() {
 			return !bStopped || EngineHost.dTime < dStopTime + fDuration;
 		}
 	}

@@ -18,7 +18,7 @@ namespace UnityEngine {
 		/// <summary>
 		/// プレハブ定義のフォルダ(既定はビルド出力の Resources/)
 		/// </summary>
-		public static string Folder = Path.Combine( AppContext.BaseDirectory, "Resources" );
+		private static string Folder = Path.Combine( AppContext.BaseDirectory, "Resources" );
 
 		public static Object Load( string path ) {
 			Object obj;

@@ -19,7 +19,7 @@ namespace UnityEngine {
 		public Transform root { get { return tfParent == null ? this : tfParent.root; } }
 		public int childCount { get { return listChildren.Count; } }
 
-		public void SetParent( Transform newParent ) {
+		internal void SetParent( Transform newParent ) {
 			if( tfParent != null ) {
 				tfParent.listChildren.Remove( this );
 			}

@@ -24,9 +24,6 @@ namespace UnityEngine {
 		public static Vector3 operator -( Vector3 a, Vector3 b ) {
 			return new Vector3( a.x - b.x, a.y - b.y, a.z - b.z );
 		}
-		public static Vector3 operator *( Vector3 a, float f ) {
-			return new Vector3( a.x * f, a.y * f, a.z * f );
-		}
 		public static bool operator ==( Vector3 a, Vector3 b ) {
 			return ( a - b ).magnitude < 1e-5f;
 		}
@@ -40,12 +37,12 @@ namespace UnityEngine {
 			return x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2;
 		}
 
-		public float magnitude { get { return (float)Math.Sqrt( x * x + y * y + z * z ); } }
+		internal float magnitude { get { return (float)Math.Sqrt( x * x + y * y + z * z ); } }
 
 		public static float Distance( Vector3 a, Vector3 b ) {
 			return ( a - b ).magnitude;
 		}
-		public static Vector3 Lerp( Vector3 a, Vector3 b, float t ) {
+		internal static Vector3 Lerp( Vector3 a, Vector3 b, float t ) {
 			t = Mathf.Clamp01( t );
 			return new Vector3( a.x + ( b.x - a.x ) * t, a.y + ( b.y - a.y ) * t, a.z + ( b.z - a.z ) * t );
 		}
@@ -92,17 +89,11 @@ namespace UnityEngine {
 		}
 	}
 
+	/// <summary>
+	/// 描画しないので位置は持たない
+	/// </summary>
 	public struct Rect {
-		public float x;
-		public float y;
-		public float width;
-		public float height;
-
 		public Rect( float x, float y, float width, float height ) {
-			this.x = x;
-			this.y = y;
-			this.width = width;
-			this.height = height;
 		}
 	}
 
@@ -116,13 +107,13 @@ namespace UnityEngine {
 		public static int Max( int a, int b ) {
 			return Math.Max( a, b );
 		}
-		public static float Clamp( float value, float min, float max ) {
+		internal static float Clamp( float value, float min, float max ) {
 			return value < min ? min : ( max < value ? max : value );
 		}
-		public static float Clamp01( float value ) {
+		internal static float Clamp01( float value ) {
 			return Clamp( value, 0f, 1f );
 		}
-		public static float Lerp( float a, float b, float t ) {
+		internal static float Lerp( float a, float b, float t ) {
 			return a + ( b - a ) * Clamp01( t );
 		}
 	}
@@ -146,7 +137,6 @@ namespace UnityEngine {
 
 	public static class Time {
 		public static float deltaTime { get; internal set; }
-		public static float time { get { return (float)EngineHost.dTime; } }
 	}
 
 	public static class Screen {
@@ -156,20 +146,18 @@ namespace UnityEngine {
 
 	public enum LogType {
 		Error,
-		Assert,
 		Warning,
-		Log,
-		Exception
+		Log
 	}
 
 	public static class Debug {
 		public static void Log( object message ) {
 			write( message, LogType.Log );
 		}
-		public static void LogWarning( object message ) {
+		internal static void LogWarning( object message ) {
 			write( message, LogType.Warning );
 		}
-		public static void LogError( object message ) {
+		internal static void LogError( object message ) {
 			write( message, LogType.Error );
 		}
 		private static void write( object message, LogType type ) {
@@ -180,46 +168,14 @@ namespace UnityEngine {
 	}
 
 	public enum SystemLanguage {
-		Afrikaans,
-		Arabic,
-		Basque,
-		Belarusian,
-		Bulgarian,
-		Catalan,
 		Chinese,
-		Czech,
-		Danish,
-		Dutch,
 		English,
-		Estonian,
-		Faroese,
-		Finnish,
 		French,
 		German,
-		Greek,
-		Hebrew,
-		Hugarian,
-		Icelandic,
-		Indonesian,
 		Italian,
 		Japanese,
 		Korean,
-		Latvian,
-		Lithuanian,
-		Norwegian,
-		Polish,
-		Portuguese,
-		Romanian,
-		Russian,
-		SerboCroatian,
-		Slovak,
-		Slovenian,
 		Spanish,
-		Swedish,
-		Thai,
-		Turkish,
-		Ukrainian,
-		Vietnamese,
 		Unknown
 	}
 }

@@ -15,7 +15,7 @@ namespace UnityEngine {
 			task = fetch( url );
 		}
 
-		public bool isDone { get { return task.IsCompleted; } }
+		internal bool isDone { get { return task.IsCompleted; } }
 		public string text { get { return task.IsCompletedSuccessfully && strError == null ? task.Result : string.Empty; } }
 		public string error {
 			get {
