@@ -200,8 +200,34 @@ public static class GameHost {
 		if( GameObject.Find( "UI Root/AllNoneActive" ) != null ) {
 			return "tap " + strPath + ": blocked (AllNoneActive is shown)";
 		}
+		//NGUIと同じく指は一番上のコライダーに当たる: 有効な覆い(sizeのあるBoxCollider)より下に描かれる物は拒む
+		foreach( BoxCollider bcCover in goObj.transform.root.gameObject.GetComponentsInChildren<BoxCollider>() ) {
+			if( bcCover.enabled && bcCover.size != Vector3.zero && getDrawOrder( goObj.transform ).CompareTo( getDrawOrder( bcCover.transform ) ) < 0 ) {
+				return "tap " + strPath + ": covered by " + getPath( bcCover.transform );
+			}
+		}
 		goObj.SendMessage( "OnClick" );
 		return string.Empty;
+	}
+
+	/// <summary>
+	/// 描く順: ルート直下の何番目(Panel1…Panel5)の中か、その中で自分のWidgetのdepth(Widgetが無ければ0)
+	/// </summary>
+	private static (int, int) getDrawOrder( Transform tf ) {
+		UIWidget uiw = tf.GetComponent<UIWidget>();
+		int iDepth = uiw != null ? uiw.depth : 0;
+		while( tf.parent != null && tf.parent.parent != null ) {
+			tf = tf.parent;
+		}
+		int iPanel = 0;
+		while( tf.parent != null && tf.parent.GetChild( iPanel ) != tf ) {
+			iPanel++;
+		}
+		return ( iPanel, iDepth );
+	}
+
+	private static string getPath( Transform tf ) {
+		return tf.parent == null ? tf.name : getPath( tf.parent ) + "/" + tf.name;
 	}
 
 	/// <summary>

@@ -11,6 +11,7 @@ public class PopUpTest : GameTest {
 	public void TheGalleryTurnsPagesAndShowsADetailWithItsVoice() {
 		startGame( "NowLv", 5 );
 		run( "tap UI Root/Panel3/Header/Gallery", "wait 0.6" );
+		Assert.Contains( "covered by UI Root/Panel4/PopUpBgBlack", run( "tap UI Root/Panel3/Header/Help" ) );
 		Assert.Equal( "1 / 3", label( strGallery + "PageNum" ) );
 		Assert.Equal( "diary04_1", sprite( "UI Root/Panel4/GalleryP1/Detail4" ) );
 		run( "tap " + strGallery + "Right" );
@@ -18,14 +19,18 @@ public class PopUpTest : GameTest {
 		Assert.Null( find( "UI Root/Panel4/GalleryP1" ) );
 		Assert.Equal( string.Empty, run( "tap UI Root/Panel4/GalleryP2/Detail5" ) );
 		Assert.NotNull( find( "UI Root/Panel4/GalleryDetailChara5/Chara" ) );
-		run( "tap UI Root/Panel4/GalleryDetailBg/Voice" );
+		//詳細の間は黒背景(depth 99)がギャラリーを覆う
+		foreach( string strCovered in new[] { strGallery + "Close", strGallery + "Left", "UI Root/Panel4/GalleryP2/Detail5" } ) {
+			Assert.Contains( "covered by UI Root/Panel4/PopUpBgBlack", run( "tap " + strCovered ) );
+		}
+		Assert.Equal( string.Empty, run( "tap UI Root/Panel4/GalleryDetailBg/Voice" ) );
 		Assert.Contains( listLog, s => s.Contains( "Chara05_serif" ) );
 		Assert.NotNull( find( "UI Root/Panel4/GalleryDetailChara5/Serif" ) );
 		run( "wait 0.5" );
 		Assert.Null( find( "UI Root/Panel4/GalleryDetailChara5/Serif" ) );
-		run( "tap UI Root/Panel4/GalleryDetailBg/Close" );
+		Assert.Equal( string.Empty, run( "tap UI Root/Panel4/GalleryDetailBg/Close" ) );
 		Assert.Null( find( "UI Root/Panel4/GalleryDetailBg" ) );
-		run( "tap " + strGallery + "Close" );
+		Assert.Equal( string.Empty, run( "tap " + strGallery + "Close" ) );
 		Assert.Null( find( "UI Root/Panel4/Gallery" ) );
 		Assert.Null( find( "UI Root/Panel4/GalleryP2" ) );
 		noErrors();

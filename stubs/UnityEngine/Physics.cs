@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine's BoxCollider and ParticleSystem (Unity cannot run here, and there is no
-// physics or renderer): a collider is only its enabled flag, which NGUI's taps look at; a particle
-// system loops until stopped and is alive for its duration after that.
+// physics or renderer): a collider is only its enabled flag and its size, which the host's taps look at
+// (a collider with a size is a cover over the screen, the buttons' have none); a particle system loops
+// until stopped and is alive for its duration after that.
 using System;
 
 namespace UnityEngine {
@@ -8,6 +9,9 @@ namespace UnityEngine {
 	}
 
 	public class BoxCollider : Collider {
+		[SerializeField] private Vector3 v3Size = Vector3.zero;
+
+		public Vector3 size { get { return v3Size; } set { v3Size = value; } }
 	}
 
 	public class ParticleSystem : Component {
