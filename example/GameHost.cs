@@ -202,8 +202,9 @@ public static class GameHost {
 			return "tap " + strPath + ": blocked (AllNoneActive is shown)";
 		}
 		//NGUIと同じく指は一番上のコライダーに当たる: 有効な覆い(sizeのあるBoxCollider)より下に描かれる物は拒む
+		(int, int) drawOrder = getDrawOrder( goObj.transform );
 		foreach( BoxCollider bcCover in goObj.transform.root.gameObject.GetComponentsInChildren<BoxCollider>() ) {
-			if( bcCover.enabled && bcCover.size != Vector3.zero && getDrawOrder( goObj.transform ).CompareTo( getDrawOrder( bcCover.transform ) ) < 0 ) {
+			if( bcCover.enabled && bcCover.size != Vector3.zero && drawOrder.CompareTo( getDrawOrder( bcCover.transform ) ) < 0 ) {
 				return "tap " + strPath + ": covered by " + getPath( bcCover.transform );
 			}
 		}
