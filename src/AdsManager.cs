@@ -129,8 +129,8 @@ public class AdsManager : MonoBehaviour {
 		//--------------------------------------
 		// 表示用の bool array 設定
 		//--------------------------------------
-		bAwakeLastShowBanner = new bool[iBannerNumInspector];
-		bAwakeLastShowIcon = new bool[iIconNumInspector];
+		bAwakeLastShowBanner = new bool[CArr_AdsBanner.Length];
+		bAwakeLastShowIcon = new bool[CArr_AdsIcon.Length];
 		#region "Ads Function"
 		//--------------------------------------
 		// Ads Gameobject 作成
@@ -286,9 +286,13 @@ public class AdsManager : MonoBehaviour {
 			}
 		}
 		
-		C_AdsInters.gcAdsInters.AwakeInters();
+		if(C_AdsInters.goAdsInters != null){
+			C_AdsInters.gcAdsInters.AwakeInters();
+		}
 		
-		C_AdsWall.gcAdsWall.AwakeWall();
+		if(C_AdsWall.goAdsWall != null){
+			C_AdsWall.gcAdsWall.AwakeWall();
+		}
 
 		bAdAwake = true;
 		//-----------------------
@@ -408,7 +412,7 @@ public class AdsManager : MonoBehaviour {
 	//--------------------------------------
 	//ゲーム準備(Prepara)終了時(基本的にUnder11)用
 	public void ctrlShowIntersU(bool bFrequency = true){
-		if(bAdAwake){
+		if(bAdAwake && C_AdsInters.goAdsInters != null){
 			C_AdsInters.gcAdsInters.setDispersion(bFrequency, 999f);
 		}
 	}
@@ -417,7 +421,7 @@ public class AdsManager : MonoBehaviour {
 	//--------------------------------------
 	//ゲーム終了時別広告Ver WALL用
 	public void ctrlShowIntersW(){
-		if(bAdAwake){
+		if(bAdAwake && C_AdsInters.goAdsInters != null){
 			if(AdsManager.instance.C_AdsDeviceInfo.E_Language != AdsDataClass.enumLanguage.Japanese){
 				ctrlShowIntersU();
 			}
@@ -429,6 +433,9 @@ public class AdsManager : MonoBehaviour {
 	
 	public void ctrlShowWall(int iTarget){
 		string strTargetAdn = null;
+		if(C_AdsWall.goAdsWall == null){
+			return;
+		}
 		switch(C_AdsWall.gcAdsWall.C_AdsDataWall.CArr_AdsDataWallTarget[iTarget - 1].E_AdnWall_Android){
 			case AdsDataClass.enumAdnWall_Android.AppliPromotion :
 				strTargetAdn = "AppliPromotion";
@@ -670,7 +677,7 @@ public class AdsManager : MonoBehaviour {
 		}
 
 		//Inters
-		if(!bIsChecking){
+		if(!bIsChecking && C_AdsInters.goAdsInters != null){
 			if(0 <= value.IndexOf(C_AdsInters.gcAdsInters.C_AdsDataInters.ImSpotId)){
 					strArr_Return[0] = "Inters";
 					strArr_Return[1] = "0";
@@ -679,7 +686,7 @@ public class AdsManager : MonoBehaviour {
 		}
 		
 		//Wall
-		if(!bIsChecking){
+		if(!bIsChecking && C_AdsWall.goAdsWall != null){
 			if(0 <= value.IndexOf(C_AdsWall.gcAdsWall.C_AdsDataWall.ImSpotId)){
 					strArr_Return[0] = "Wall";
 					strArr_Return[1] = "0";
@@ -1042,7 +1049,9 @@ public class AdsManager : MonoBehaviour {
 	}
 	
 	public void testWallAdn(string[] strArr){
-		C_AdsWall.gcAdsWall.setShow(strArr[0]);
+		if(C_AdsWall.goAdsWall != null){
+			C_AdsWall.gcAdsWall.setShow(strArr[0]);
+		}
 	}
 	
 	#endregion

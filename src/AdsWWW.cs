@@ -124,10 +124,14 @@ public class AdsWWW : MonoBehaviour {
 			C_AdsDataIcon.iRateIm = C_AdsWWWSetting.CArr_Icon[iCount].iRateIm;
 		}
 		// Interstitial
-		AdsManager.instance.C_AdsInters.gcAdsInters.C_AdsDataInters.C_AdsDataUInters = C_AdsWWWSetting.C_AdsDataUInters;
-		AdsManager.instance.C_AdsInters.gcAdsInters.C_AdsDataInters.C_AdsDataWInters = C_AdsWWWSetting.C_AdsDataWInters;
+		if(AdsManager.instance.C_AdsInters.goAdsInters != null){
+			AdsManager.instance.C_AdsInters.gcAdsInters.C_AdsDataInters.C_AdsDataUInters = C_AdsWWWSetting.C_AdsDataUInters;
+			AdsManager.instance.C_AdsInters.gcAdsInters.C_AdsDataInters.C_AdsDataWInters = C_AdsWWWSetting.C_AdsDataWInters;
+		}
 		// Wall
-		AdsManager.instance.C_AdsWall.gcAdsWall.C_AdsDataWall.CArr_AdsDataWallTarget = C_AdsWWWSetting.CArr_AdsDataWallTarget;
+		if(AdsManager.instance.C_AdsWall.goAdsWall != null){
+			AdsManager.instance.C_AdsWall.gcAdsWall.C_AdsDataWall.CArr_AdsDataWallTarget = C_AdsWWWSetting.CArr_AdsDataWallTarget;
+		}
 
 		setDebug("Setting Applied");
 	}

@@ -210,6 +210,20 @@ public class AdsTest : GameTest {
 	}
 
 	[Fact]
+	public void WithoutInterstitialAndWallPrefabsTheOtherAdsStartAndTheCallsAndCallbacksPassThem() {
+		using( SettingsServer server = new SettingsServer( true ) ) {
+			startWith( server.strUrl, "Opening", 1, "Exp", 1 );
+			gcAds.C_AdsInters = new AdsDataClass.AdsPropertyInters();
+			gcAds.C_AdsWall = new AdsDataClass.AdsPropertyWall();
+			waitFor( () => C_Banner.strNowAdn != null, 6f );
+		}
+		Assert.Equal( 50, C_Banner.iRateIm );
+		Assert.Equal( string.Empty, run( "wait 0.2", "send AdsManager imobileSdkAdsSpotDidReady 200099", "send AdsManager ctrlShowIntersU False", "tap UI Root/Panel3/Header/wallAd" ) );
+		Assert.True( C_Banner.bImPrepara );
+		noErrors();
+	}
+
+	[Fact]
 	public void WithoutAnAnswerOrWithAnErrorTheAdsStartWithThePrefabSettings() {
 		using( SettingsServer server = new SettingsServer( false ) ) {
 			startWith( server.strUrl );
