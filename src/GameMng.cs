@@ -73,6 +73,8 @@ public class GameMng : GamePropertyMng {
             return;
         }
 
+        // 以前から存在している餌の数(ゲーム画面の作成で出現する餌を含めない様、先に取得)
+        int[] iArrFoodNumTmp = { 0, gcPP.getPPFoodAppearNum(1), gcPP.getPPFoodAppearNum(2), gcPP.getPPFoodAppearNum(3) };
         if (gcPP.iOpeningState == 1) {
             // オープニング経験済の場合
             setGameDisplay();
@@ -87,7 +89,7 @@ public class GameMng : GamePropertyMng {
 		//===========================================//
 		int iFoodNumTmp =0;
 		for(int i=1; i<=3; i++){
-			iFoodNumTmp = gcPP.getPPFoodAppearNum(i);
+			iFoodNumTmp = iArrFoodNumTmp[i];
 			if(0<iFoodNumTmp){
 				for(int j=0; j<iFoodNumTmp; j++){
 				    if (iListFoodNum < int.MaxValue) {
@@ -1172,9 +1174,9 @@ public class GameMng : GamePropertyMng {
 
     public void ctrlItemBuyEnd(bool bCreate){
         if( bCreate ){
-            bPopUpFlg = true;
             string strBuyNum = S_ItemAndShop.uilBuyNumTxt.text;
             ctrlPopUpItem(false);
+            bPopUpFlg = true;
             Resources.UnloadUnusedAssets ();
             S_ItemBuyEnd.goObj =   MyMethod.setInstantiate( strGameResPath + "ItemBuyEnd" );
             MyMethod.setParrent( ref S_ItemBuyEnd.goObj, ref goPanel4, Vector3.one, Vector3.zero,"Under");

@@ -274,6 +274,7 @@ public class PPMng : MonoBehaviour {
 		iNowlv = 1;
 		iOpeningState = 0;
 		iNowExp = 0;
+		strEndingState = string.Empty;
 	}
 
 	/// <summary>

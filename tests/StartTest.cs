@@ -35,6 +35,14 @@ public class StartTest : GameTest {
 	}
 
 	[Fact]
+	public void AFirstGameLeftWithoutFoodsStartsWithTenFoodsAsSaved() {
+		start( "Opening", 1, "NowLv", 1, "Exp", 0, "Item", 1 );
+		Assert.Equal( 10, countTag( "Food" ) );
+		Assert.Equal( 10, gcPP.getPPFoodAppearNum( 1 ) + gcPP.getPPFoodAppearNum( 2 ) + gcPP.getPPFoodAppearNum( 3 ) );
+		noErrors();
+	}
+
+	[Fact]
 	public void DateResetClearsTheSavedData() {
 		startGame( "Money", 40 );
 		run( "send GameMng dateReset" );
