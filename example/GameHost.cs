@@ -148,7 +148,11 @@ public static class GameHost {
 		string strRest = strLine.Trim().Substring( strArr[0].Length ).Trim();
 		switch( strArr[0] ) {
 		case "wait":
-			wait( float.Parse( strRest, CultureInfo.InvariantCulture ) );
+			float fSeconds;
+			if( !float.TryParse( strRest, NumberStyles.Float, CultureInfo.InvariantCulture, out fSeconds ) ) {
+				return "usage: wait SECONDS";
+			}
+			wait( fSeconds );
 			return string.Empty;
 		case "tap":
 			return tap( strRest );
@@ -244,7 +248,13 @@ public static class GameHost {
 			return "send: no active object " + strArr[1];
 		}
 		string[] strArrArg = strArr[3..];
-		EngineHost.Step( fFrameTime, () => goObj.SendMessage( strArr[2], toArg( goObj, strArr[2], strArrArg ) ) );
+		object objArg;
+		try {
+			objArg = toArg( goObj, strArr[2], strArrArg );
+		} catch( Exception e ) when( e is FormatException || e is InvalidCastException || e is OverflowException ) {
+			return "send: " + e.Message;
+		}
+		EngineHost.Step( fFrameTime, () => goObj.SendMessage( strArr[2], objArg ) );
 		return string.Empty;
 	}
 

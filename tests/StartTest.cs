@@ -9,6 +9,8 @@ public class StartTest : GameTest {
 	public void ANewSaveShowsTheOpeningAndThreeTapsReachTheGame() {
 		start();
 		Assert.Equal( "opening", sprite( "UI Root/Panel5/OP1" ) );
+		Assert.Equal( "usage: wait SECONDS", run( "wait" ) );
+		Assert.StartsWith( "send: ", run( "send GameMng ctrlItemBuyEnd maybe" ) );
 		for( int i = 0; i < 3; i++ ) {
 			Assert.Equal( string.Empty, run( "tap UI Root/Panel5/OPTap", "wait 1.5" ) );
 		}
