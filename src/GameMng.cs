@@ -112,9 +112,9 @@ public class GameMng : GamePropertyMng {
 		// 経過時間÷出現インターバル＝前回の餌出現時から出現した餌の数。
 		// ゲームを開いていない間の経過時間を管理して、餌を出現させる。
 		iFoodNumTmp =0;
-        string strLastFoorAppearTimeTmp = gcPP.getPPELastFoorAppearTime();
-        if (strLastFoorAppearTimeTmp != null && strLastFoorAppearTimeTmp != string.Empty && gcPP.iNowlv < iMaxLv) {
-            long ticks = System.Convert.ToInt64(strLastFoorAppearTimeTmp);
+        string strLastFoodAppearTimeTmp = gcPP.getPPLastFoodAppearTime();
+        if (strLastFoodAppearTimeTmp != null && strLastFoodAppearTimeTmp != string.Empty && gcPP.iNowlv < iMaxLv) {
+            long ticks = System.Convert.ToInt64(strLastFoodAppearTimeTmp);
             long ticksTmp = System.DateTime.Now.Ticks;
             long tmp = (ticksTmp - ticks) / System.TimeSpan.TicksPerSecond;
             iFoodNumTmp = (int)(tmp / fFoodAppearTime);
@@ -154,9 +154,9 @@ public class GameMng : GamePropertyMng {
                 gcPP = GetComponent<PPMng>();
 
                 int iFoodNumTmp = 0;
-                string strLastFoorAppearTimeTmp = gcPP.getPPELastFoorAppearTime();
-                if (strLastFoorAppearTimeTmp != null && strLastFoorAppearTimeTmp != string.Empty && gcPP.iNowlv < iMaxLv) {
-                    long ticks = System.Convert.ToInt64(strLastFoorAppearTimeTmp);
+                string strLastFoodAppearTimeTmp = gcPP.getPPLastFoodAppearTime();
+                if (strLastFoodAppearTimeTmp != null && strLastFoodAppearTimeTmp != string.Empty && gcPP.iNowlv < iMaxLv) {
+                    long ticks = System.Convert.ToInt64(strLastFoodAppearTimeTmp);
                     long ticksTmp = System.DateTime.Now.Ticks;
                     long tmp = (ticksTmp - ticks) / System.TimeSpan.TicksPerSecond;
                     iFoodNumTmp = (int)(tmp / fFoodAppearTime);
@@ -650,7 +650,7 @@ public class GameMng : GamePropertyMng {
          MyMethod.setParrent(ref listFoodAppear, ref goPanel2, Vector3.one, new Vector3(x, y, 0), "Under");
 
 		long ticks = System.DateTime.Now.Ticks;		// 現在時刻を保存
-		gcPP.setPPLastFoorAppearTime(ticks.ToString()); 			// 餌の出現時点での時間で上書き。
+		gcPP.setPPLastFoodAppearTime(ticks.ToString()); 			// 餌の出現時点での時間で上書き。
     }
     /// <summary>
     /// エサをEatしたとき連番の指定したリストを接取した場合の処理を行う
@@ -1997,7 +1997,7 @@ public class GameMng : GamePropertyMng {
     public void callReview() {
         if (gcPP.iReview == 0) {
             gcPP.setPPHaveItem(gcPP.iHaveItem + 1);
-            gcPP.setPPeview();
+            gcPP.setPPReview();
             Application.OpenURL (gcApp.AndroidReviewUrl);
         }
     }

@@ -171,14 +171,14 @@ public class PPMng : MonoBehaviour {
 	/// <summary>
 	/// ごはんの最終出現時間を取得する
 	/// </summary>
-	public string getPPELastFoorAppearTime() {
+	public string getPPLastFoodAppearTime() {
 		return PlayerPrefs.GetString( "LastFoorAppearTime", null );
 	}
 	/// <summary>
 	/// ごはんの最終出現時間を設定する
 	/// </summary>
 	/// <param name="strTick"></param>
-	public void setPPLastFoorAppearTime( string strTick ) {
+	public void setPPLastFoodAppearTime( string strTick ) {
 		PlayerPrefs.SetString( "LastFoorAppearTime",strTick );
 		PlayerPrefs.Save();
 	}
@@ -286,7 +286,7 @@ public class PPMng : MonoBehaviour {
 	/// <summary>
 	/// レビュー済か設定
 	/// </summary>
-	public void setPPeview() {
+	public void setPPReview() {
 		PlayerPrefs.SetInt( "Review",1 );
 		iReview = 1;
 		PlayerPrefs.Save();
