@@ -8,7 +8,7 @@ using MyNgui;
 public class GameMng : GamePropertyMng {
 
     //----(Private変数)--------------------//
-    private bool blastSceneFlg;    // 最終エンディングの最終ねぎらい回収した場合にtrue
+    private bool bLastSceneFlg;    // 最終エンディングの最終ねぎらい回収した場合にtrue
 
     private bool bEndNowFlg;    // エンディングで終わっていいですか？で遊ぶ選択時に立てるフラグ
     private AudioSource asUIRoot;
@@ -207,7 +207,7 @@ public class GameMng : GamePropertyMng {
 		// フィールド餌出現           //
 		// 時間間隔で、最大数まで発生　//
 		//============================//
-		if (gcPP.iOpeningState == 1 && listFoodAppear.Count < iFoodMaxNum && !blastSceneFlg) {
+		if (gcPP.iOpeningState == 1 && listFoodAppear.Count < iFoodMaxNum && !bLastSceneFlg) {
 			fFoodAppearTimer += Time.deltaTime;
 			if (fFoodInterval <= fFoodAppearTimer) {
 				fFoodAppearTimer = 0;
@@ -706,11 +706,11 @@ public class GameMng : GamePropertyMng {
         yield return new WaitForSeconds( 0f );
         int iMoneyNum = int.Parse(strArrArg[0]);
         float fInterval = float.Parse(strArrArg[1]);
-        genCon();
+        genCoin();
         if( 1 < iMoneyNum ){
             for (int i = 0; i < iMoneyNum - 1; i++) {
                 yield return new WaitForSeconds(fInterval);
-                genCon();
+                genCoin();
             }
         }
     }
@@ -719,7 +719,7 @@ public class GameMng : GamePropertyMng {
     /// お金生成
     /// [use]
     /// </summary>
-    public void genCon() {
+    public void genCoin() {
         goTmp = MyMethod.setInstantiate(strGameResPath + "Money");
         MyMethod.setParrent(ref goTmp, ref goPanel2, new Vector3(0.5f, 0.5f, 0.5f), v3MoneyPos, "Under");
         goTmp = null;
@@ -855,34 +855,34 @@ public class GameMng : GamePropertyMng {
 		float fFlashSlowTime = 0.4f;
 		float fFlashFastTime = 0.1f;
 		float fFlashVeryFastTime = 0.1f;
-		setlvUpCharaFlash (2);
+		setLvUpCharaFlash (2);
 		yield return new WaitForSeconds(fFlashSlowTime);
-		setlvUpCharaFlash (1);
+		setLvUpCharaFlash (1);
 		yield return new WaitForSeconds(fFlashSlowTime);
-		setlvUpCharaFlash (2);
+		setLvUpCharaFlash (2);
 		yield return new WaitForSeconds(fFlashSlowTime);
-		setlvUpCharaFlash (1);
+		setLvUpCharaFlash (1);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (2);
+		setLvUpCharaFlash (2);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (1);
+		setLvUpCharaFlash (1);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (2);
+		setLvUpCharaFlash (2);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (1);
+		setLvUpCharaFlash (1);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (2);
+		setLvUpCharaFlash (2);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (1);
+		setLvUpCharaFlash (1);
 		StartCoroutine ("scWhiteFade");
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (2);
+		setLvUpCharaFlash (2);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (1);
+		setLvUpCharaFlash (1);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (2);
+		setLvUpCharaFlash (2);
 		yield return new WaitForSeconds(fFlashFastTime);
-		setlvUpCharaFlash (1);
+		setLvUpCharaFlash (1);
 
 	}
 
@@ -890,7 +890,7 @@ public class GameMng : GamePropertyMng {
 	/// 表示・非表示の切り替え方法（レベルアップ時の点滅用）
 	/// 引数：点滅演出前のキャラクタと点滅演出後のキャラクタの切り替え情報
 	/// </summary>
-	public void setlvUpCharaFlash (int iType) {
+	public void setLvUpCharaFlash (int iType) {
 		if (iType == 1) {
 			S_ObjChara.goObjImgChara.SetActive (true);
 			goLvUpEvoChara.SetActive (false);
@@ -1800,7 +1800,7 @@ public class GameMng : GamePropertyMng {
         MyMethod.setParrent(ref goTrueEndTitle, ref goPanel2, Vector3.one, new Vector3(0, -435.7f, 0), "Under");
         setHeader();
         bEnding = false;
-        blastSceneFlg = true;
+        bLastSceneFlg = true;
 
         goLvUpBeforeBg = MyMethod.setInstantiate(strGameResPath + "LvUpBeforeBg");
         MyMethod.setParrent(ref goLvUpBeforeBg, ref goPanel2, Vector3.one, Vector3.zero, "Under");
@@ -1875,9 +1875,9 @@ public class GameMng : GamePropertyMng {
             S_Ending.goObjReset.GetComponent<TweenScale>().ResetToBeginning();
             S_Ending.goObjReset.GetComponent<TweenScale>().Play();
         }
-        StartCoroutine("scResetgameData");
+        StartCoroutine("scResetGameData");
     }
-    IEnumerator scResetgameData() {
+    IEnumerator scResetGameData() {
         yield return new WaitForSeconds(0.5f);
         if (gcPP.strEndingState == "End2") {
             goTrueEndReset.GetComponent<TweenScale>().enabled = false;
@@ -1904,11 +1904,11 @@ public class GameMng : GamePropertyMng {
 
     IEnumerator scCloseResetGameData() {
         yield return new WaitForSeconds(0.5f);
-        execCloseReseGameWindow();
+        execCloseResetGameWindow();
         goAllNoneActive.SetActive(false);
     }
 
-    public void execCloseReseGameWindow() {
+    public void execCloseResetGameWindow() {
         Destroy(S_Reset.goObj);
         S_Reset.goObj = null;
         S_Reset = new MyDataType.ObjReset();
@@ -1929,7 +1929,7 @@ public class GameMng : GamePropertyMng {
         bEndNowFlg = false;
         goRoseFall.SetActive(false);
         goAllNoneActive.SetActive(false);
-        execCloseReseGameWindow();
+        execCloseResetGameWindow();
         Destroy(S_Ending.goObj);
         S_Ending.goObj = null;
         Destroy(S_Ending.goEpilogue);
@@ -1938,7 +1938,7 @@ public class GameMng : GamePropertyMng {
         gcPP.setPPResetGameData();
         bEnding = false;
         bEndingEnd = false;
-        blastSceneFlg = false;
+        bLastSceneFlg = false;
         if (goBg) {
             Destroy(goBg);
             goBg = null;
