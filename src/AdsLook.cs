@@ -73,7 +73,7 @@ public class AdsLook : MonoBehaviour
 		{
 			C_StringBuilder.Append ( "■■■■■■端末情報■■■■■■" ).AppendLine ();
 			
-			if((int)AdsManager.instance.C_AdsDeviceInfo.E_Language == (int)AdsDataClass.enumLanguage.Japanese)
+			if(AdsManager.instance.C_AdsDeviceInfo.E_Language == AdsDataClass.enumLanguage.Japanese)
 			{
 				strDeviceLanguage = "日本" ;
 			}

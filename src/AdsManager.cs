@@ -456,9 +456,7 @@ public class AdsManager : MonoBehaviour {
 	// ImobileAdsSpot 起動時
 	//--------------------------------------
 	public void imobileSdkAdsSpotDidReady(string value){
-		string[] strArr_chkImScrutiny = new string[]{};
-		
-		strArr_chkImScrutiny = chkImScrutiny(value);
+		string[] strArr_chkImScrutiny = chkImScrutiny(value);
 		switch(strArr_chkImScrutiny[0]){
 		case "Banner":
 			if(bAdsDebug){
@@ -507,9 +505,7 @@ public class AdsManager : MonoBehaviour {
 	// ImobileAdsSpot 起動失敗
 	//--------------------------------------
 	public void imobileSdkAdsSpotDidFail(string value){
-		string[] strArr_chkImScrutiny = new string[]{};
-		
-		strArr_chkImScrutiny = chkImScrutiny(value);
+		string[] strArr_chkImScrutiny = chkImScrutiny(value);
 		switch(strArr_chkImScrutiny[0]){
 		case "Banner":
 			if(bAdsDebug){
@@ -553,8 +549,7 @@ public class AdsManager : MonoBehaviour {
 	// ImobileAdsSpot 表示時
 	//--------------------------------------
 	public void imobileSdkAdsSpotDidShow(string value){
-		string[] strArr_chkImScrutiny = new string[]{};
-		strArr_chkImScrutiny = chkImScrutiny(value);
+		string[] strArr_chkImScrutiny = chkImScrutiny(value);
 
 		switch(strArr_chkImScrutiny[0]){
 		case "Banner":
@@ -615,8 +610,7 @@ public class AdsManager : MonoBehaviour {
 	// ImobileAdsSpot Close 時
 	//--------------------------------------
 	public void imobileSdkAdsSpotDidClose(string value){
-		string[] strArr_chkImScrutiny = new string[]{};
-		strArr_chkImScrutiny = chkImScrutiny(value);
+		string[] strArr_chkImScrutiny = chkImScrutiny(value);
 		
 		switch(strArr_chkImScrutiny[0]){
 		case "Banner":
@@ -742,7 +736,7 @@ public class AdsManager : MonoBehaviour {
 			C_AdsDeviceInfo.fHDIP = getDIP(Screen.height);
 			
 			if(320 < C_AdsDeviceInfo.iWDensity){
-				C_AdsDeviceInfo.fRatioCalc = (float)C_AdsDeviceInfo.iWDensity / 320f;
+				C_AdsDeviceInfo.fRatioCalc = C_AdsDeviceInfo.iWDensity / 320f;
 			}
 		} else if (strPF == "iphone") {
 			

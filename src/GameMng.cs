@@ -421,8 +421,8 @@ public class GameMng : GamePropertyMng {
         // 次のレベルがリリースされているか判断　2014/8/12修正
         if (gcPP.iNowlv + 1 <= iMaxLv) {
             S_Header.S_Status.uilExpText.text = gcPP.iNowExp + "/" + iNeedExpNextLv;
-            float fExpPercent = (float)gcPP.iNowExp / (float)iNeedExpNextLv;
-            S_Header.S_Status.uisExp.fillAmount = (float)fExpPercent;
+            float fExpPercent = (float)gcPP.iNowExp / iNeedExpNextLv;
+            S_Header.S_Status.uisExp.fillAmount = fExpPercent;
         } else {  // 最大レベルの場合
 			S_Header.S_Status.uilExpText.text = iNeedExpNextLv.ToString() + "/" + iNeedExpNextLv.ToString();
             S_Header.S_Status.uisExp.fillAmount = 1f;
@@ -731,9 +731,7 @@ public class GameMng : GamePropertyMng {
 	/// public void addExp() 
 	/// </summary>
 	public void addExp(int iFoodType) {
-		int iFoodExpTmp = (int)fArrFoodSpec[iFoodType,1];
-
-		gcPP.setPPAddExp (iFoodExpTmp);
+		gcPP.setPPAddExp ((int)fArrFoodSpec[iFoodType,1]);
 
 		setExpGuage();
 
@@ -782,8 +780,7 @@ public class GameMng : GamePropertyMng {
             } else {
                 gcPP.setPPNowLv(gcPP.iNowlv + 1);
                 setStatusLvImg();
-                int iNowExpTmp = gcPP.iNowExp - iNeedExpNextLv;
-                gcPP.setPPExp(iNowExpTmp);
+                gcPP.setPPExp(gcPP.iNowExp - iNeedExpNextLv);
                 getNextLvExp();
                 setExpGuage();
                 //  2014/09/09 修正 いきなりレベルアップさせない 
@@ -913,7 +910,7 @@ public class GameMng : GamePropertyMng {
 	/// </summary>
 	IEnumerator scWhiteFade() {
 		yield return new WaitForSeconds (0.5f);
-			( goLvUpBeforeWhite.GetComponent<TweenAlpha>() ).enabled = true;
+			goLvUpBeforeWhite.GetComponent<TweenAlpha>().enabled = true;
             yield return new WaitForSeconds (1.1f);
 		
 		StopCoroutine ("scLvUpEffect");
@@ -1613,8 +1610,7 @@ public class GameMng : GamePropertyMng {
         S_Header = new MyDataType.ObjHeaderType();
         goPanel3.SetActive( false );
         // obj 生成閉じ
-        GameObject[] goArr = null;
-        goArr = GameObject.FindGameObjectsWithTag("Food");
+        GameObject[] goArr = GameObject.FindGameObjectsWithTag("Food");
         foreach (GameObject goFoodTmp in goArr) {
             Destroy(goFoodTmp);
         }
