@@ -148,18 +148,18 @@ public class AdsManager : MonoBehaviour {
 		// Android
 		ImMediaId = ImMediaId_Android;
 		//--------------------------------------
-		// APRDInstance で取得した firstInToday情報チェック
+		// APUnityPlugin で取得した firstInToday情報チェック
 		//--------------------------------------
 		bIsUnRead = APUnityPlugin.IsFirstTimeInToday();
 
 		//--------------------------------------
-		// Prehub の初期化
+		// FelloPush の初期化
 		//--------------------------------------
 		if(goFelloPush != null){
 			goTmp = Instantiate(goFelloPush) as GameObject;
 		}
 		//--------------------------------------
-		// Adfulikun の初期化
+		// Adfurikun の初期化
 		//--------------------------------------
 		if(goAdfuri != null){
 			goTmp = Instantiate(goAdfuri) as GameObject;
