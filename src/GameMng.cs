@@ -60,9 +60,9 @@ public class GameMng : GamePropertyMng {
         // 終了時にエンディングのはじめから遊ぶを選択したかどうか //
         //========================================================//
         if (gcPP.strEndingState == "Start1" || gcPP.strEndingState == "Start2" || gcPP.strEndingState == "End1" || gcPP.strEndingState == "End2") {
-            if (12 <= gcPP.iNowlv) {
-                gcPP.iNowlv = 11;
-                PlayerPrefs.SetInt("NowLv", 11);
+            if (iMaxLv <= gcPP.iNowlv) {
+                gcPP.iNowlv = iMaxLv - 1;
+                PlayerPrefs.SetInt("NowLv", iMaxLv - 1);
             }
             asUIRoot.volume = 0f;
             bEndNowFlg = true;

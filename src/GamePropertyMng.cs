@@ -240,7 +240,7 @@ public class GamePropertyMng : MonoBehaviour {
 	/// 猫の画像位置データをセットする. arrS_CPDTに入る
 	/// </summary>
 	public void setCharaPosData() {
-		for( int j = 0; j < 12; j++ ) {
+		for( int j = 0; j < arrS_CPDT.Length; j++ ) {
 			//これ. データ増減無いから、直||
 			switch( j + 1 ) {
 			case 1://卵
