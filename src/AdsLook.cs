@@ -279,7 +279,7 @@ public class AdsLook : MonoBehaviour
 		}
 
 		// 改行の数を調べて表示サイズ調整
-		int iCount = C_StringBuilder.ToString().ToList().Where(c => c.Equals('\n')).Count() ;
+		int iCount = C_StringBuilder.ToString().Where(c => c.Equals('\n')).Count() ;
 		
 		GUI.Box(new Rect(5,5,Screen.width - 10,((int)((guiLabelStyle.fontSize*(iCount*1.2))+5.0f))),string.Empty);
 		GUI.Label(new Rect( 10, 5, Screen.width, Screen.height ), C_StringBuilder.ToString(), guiLabelStyle);

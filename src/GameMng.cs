@@ -851,7 +851,6 @@ public class GameMng : GamePropertyMng {
 		yield return new WaitForSeconds (0f);
 		float fFlashSlowTime = 0.4f;
 		float fFlashFastTime = 0.1f;
-		float fFlashVeryFastTime = 0.1f;
 		setLvUpCharaFlash (2);
 		yield return new WaitForSeconds(fFlashSlowTime);
 		setLvUpCharaFlash (1);
